@@ -37,10 +37,10 @@ namespace ProxyHost
         {
             this.InitializeComponent();
             this.proxyName = name;
-            this.apiKey = ip;
+            this.apiKey = apiKey;
             this.proxyPort = port;
             this.proxyList = proxyList;
-            this.ipAddress = apiKey;
+            this.ipAddress = ip;
         }
 
         public string GetIP()
@@ -81,7 +81,7 @@ namespace ProxyHost
                 {
                     this.txtIP.Text = this.apiKey;
                     this.lblName.Text = this.proxyName;
-                    this.numTimeout.Value = proxyPort;
+                    this.numPort.Value = proxyPort;
                 }));
                 // The timer starts only on Load, so the countdown and cooldown do nothing until
                 // the control is shown.
@@ -700,7 +700,6 @@ namespace ProxyHost
                     return;
                 }
             }
-            this.numPort.Value = (int)this.numTimeout.Value;
             // The countdown restarts from the timeout box whenever auto change is toggled.
             this.countDown = (int)this.numTimeout.Value;
         }
