@@ -32,7 +32,8 @@ namespace ProxyHostExample
                 row.Location = new Point(0, i * row.Height);
                 form.Controls.Add(row);
             }
-            form.ClientSize = new Size(910, keys.Length * 62);
+            Control last = form.Controls[keys.Length - 1];
+            form.ClientSize = new Size(last.Right, last.Bottom);
             return form;
         }
     }
