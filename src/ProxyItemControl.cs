@@ -25,7 +25,7 @@ namespace ProxyHost
         private int coolDownMax;
         private string errorMsg;
         private string ipAddress;
-        private static System.Timers.Timer itemTimer;
+        private System.Timers.Timer itemTimer;
         private bool isRunning;
         private Thread connectThread;
         private Thread waitThread;
@@ -334,9 +334,12 @@ namespace ProxyHost
             this.proxyInfo.totalSec = 0;
             this.proxyInfo.remainSec = 0;
             this.proxyInfo.autoConnect = 0;
-            if (!this.txtIP.Text.Equals(""))
+            this.Invoke(new Action(() =>
             {
                 this.apiKey = this.txtIP.Text;
+            }));
+            if (!this.apiKey.Equals(""))
+            {
                 // The region sent as province_id is the number before the first ':' in the combo
                 // text. It stays 0 when the text is empty, is "Random", or does not parse, so 0
                 // means no region was chosen.
@@ -709,6 +712,14 @@ namespace ProxyHost
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                if (itemTimer != null)
+                {
+                    itemTimer.Dispose();
+                }
+                this.forwarder.Stop();
             }
             base.Dispose(disposing);
         }
