@@ -17,7 +17,7 @@ namespace ProxyHost
         private int totalSec = 12;
         private string proxyName;
         private int proxyPort;
-        private int portNumber;
+        private int regionId;
         private int countDown;
         private List<string> proxyList;
         private string apiKey;
@@ -221,12 +221,12 @@ namespace ProxyHost
                 this.SetStatus("IP is empty for " + this.proxyName, true);
                 return;
             }
-            int proxyPort = 0;
+            int regionId = 0;
             try
             {
                 if (this.comboBoxProxy.Text != "" && this.comboBoxProxy.Text != "Random")
                 {
-                    proxyPort = int.Parse(this.comboBoxProxy.Text.Split(':')[0]);
+                    regionId = int.Parse(this.comboBoxProxy.Text.Split(':')[0]);
                 }
             }
             catch
@@ -236,9 +236,9 @@ namespace ProxyHost
             // totalSec. While coolDown is above zero, UpdateCoolDown keeps the button disabled.
             this.coolDown = 15;
             this.btnConnect.Enabled = false;
-            // portNumber and apiKey are captured here on the UI thread, before DoConnect runs on
+            // regionId and apiKey are captured here on the UI thread, before DoConnect runs on
             // its own thread.
-            this.portNumber = proxyPort;
+            this.regionId = regionId;
             this.apiKey = this.txtIP.Text;
             // The request runs off the UI thread. Every control change it makes goes through
             // Invoke.
@@ -343,7 +343,7 @@ namespace ProxyHost
                 // The region sent as province_id is the number before the first ':' in the combo
                 // text. It stays 0 when the text is empty, is "Random", or does not parse, so 0
                 // means no region was chosen.
-                string url = ApiHelper.svUrl + "/api/client/proxy/available?proxy_key=" + this.apiKey + "&province_id=" + this.portNumber.ToString();
+                string url = ApiHelper.svUrl + "/api/client/proxy/available?proxy_key=" + this.apiKey + "&province_id=" + this.regionId.ToString();
                 string content = ApiHelper.GetContent(url);
                 if (content != "")
                 {
