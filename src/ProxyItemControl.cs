@@ -16,7 +16,7 @@ namespace ProxyHost
     {
         private int totalSec = 12;
         private string proxyName;
-        private int proxyPort;
+        private int localPort;
         private int regionId;
         private int countDown;
         private List<string> proxyList;
@@ -38,7 +38,7 @@ namespace ProxyHost
             this.InitializeComponent();
             this.proxyName = name;
             this.apiKey = apiKey;
-            this.proxyPort = port;
+            this.localPort = port;
             this.proxyList = proxyList;
             this.ipAddress = ip;
         }
@@ -81,7 +81,7 @@ namespace ProxyHost
                 {
                     this.txtIP.Text = this.apiKey;
                     this.lblName.Text = this.proxyName;
-                    this.numPort.Value = proxyPort;
+                    this.numPort.Value = localPort;
                 }));
                 // The timer starts only on Load, so the countdown and cooldown do nothing until
                 // the control is shown.
@@ -536,10 +536,10 @@ namespace ProxyHost
             this.StopProxifier();
             // With no address the relay is left stopped.
             if (string.IsNullOrEmpty(proxyInfo.ip)) return;
-            // The relay takes proxyPort, which follows numPort, and forwards to the stored
+            // The relay takes localPort, which follows numPort, and forwards to the stored
             // "host:port".
-            this.forwarder.Start(this.proxyPort, proxyInfo.ip);
-            Console.WriteLine("Started relay: " + this.proxyPort + " → " + proxyInfo.ip);
+            this.forwarder.Start(this.localPort, proxyInfo.ip);
+            Console.WriteLine("Started relay: " + this.localPort + " → " + proxyInfo.ip);
         }
 
         private void switchProxy_ValueChanged(object sender, bool value)
@@ -619,7 +619,7 @@ namespace ProxyHost
 
         private void numPort_ValueChanged(object sender, EventArgs e)
         {
-            this.proxyPort = (int)numPort.Value;
+            this.localPort = (int)numPort.Value;
         }
 
         private bool TestProxy(string ip, int port)
