@@ -130,8 +130,7 @@ namespace ProxyHost
         private void AutoReconnect()
         {
             if (!this.isRunning) return;
-            int vip = proxyInfo.autoConnect;
-            if (vip == 1) return;
+            if (proxyInfo.autoConnect == 1) return;
             if (countDown > 0)
             {
                 countDown--;
@@ -251,7 +250,7 @@ namespace ProxyHost
             try
             {
                 this.isRunning = true;
-                bool result = this.ConnectProxy();
+                this.ConnectProxy();
                 // Success is judged by proxyInfo.ip and not by the returned bool, so both parse
                 // failures and server errors take the else branch.
                 if (this.proxyInfo.ip != "")
@@ -270,7 +269,7 @@ namespace ProxyHost
                             // With auto change on, the countdown takes the smaller of the seconds
                             // left on the proxy and the timeout box. For example, remainSec 40
                             // with a timeout of 10000 gives 40.
-                            if ((decimal)proxyInfo.remainSec < this.numTimeout.Value)
+                            if (proxyInfo.remainSec < this.numTimeout.Value)
                             {
                                 this.Invoke(new Action(() =>
                                 {
@@ -352,17 +351,13 @@ namespace ProxyHost
                         JObject jObject = JObject.Parse(content);
                         if (jObject["proxy"] != null)
                         {
-                            object field = jObject["proxy"];
                             // The proxy value is kept whole as "host:port". The relay and
                             // CheckProxyAlive split it again later.
-                            this.proxyInfo.ip = field.ToString();
-                            string[] array = this.proxyInfo.ip.Split(new char[]
+                            this.proxyInfo.ip = jObject["proxy"].ToString();
+                            string[] parts = this.proxyInfo.ip.Split(':');
+                            if (parts.Length >= 2)
                             {
-                                ':'
-                            });
-                            if (array.Length >= 2)
-                            {
-                                this.proxyInfo.port = array[1];
+                                this.proxyInfo.port = parts[1];
                             }
                             this.proxyInfo.autoConnect = ((jObject["vip"] != null) ? 0 : 0);
                             // Parse canChangeAt → remainSec
@@ -371,8 +366,7 @@ namespace ProxyHost
                                 // RoundtripKind keeps any offset or 'Z' in the value, so
                                 // ToUniversalTime below compares it correctly with UtcNow.
                                 DateTime canChangeAt = DateTime.Parse(jObject["canChangeAt"].ToString(), null, System.Globalization.DateTimeStyles.RoundtripKind);
-                                DateTime now = DateTime.UtcNow;
-                                TimeSpan remaining = canChangeAt.ToUniversalTime().Subtract(now);
+                                TimeSpan remaining = canChangeAt.ToUniversalTime().Subtract(DateTime.UtcNow);
                                 // The cast cuts off the fraction, so 90.7 seconds left becomes 90.
                                 // A time already in the past gives zero or a negative number.
                                 this.proxyInfo.remainSec = (int)remaining.TotalSeconds;
