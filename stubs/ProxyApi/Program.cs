@@ -69,8 +69,7 @@ namespace ProxyApi
             this.Listen(this.port, this.ServeApi);
             foreach (int proxyPort in this.proxyPorts)
             {
-                int own = proxyPort;
-                this.Listen(own, (stream, client) => this.ServeProxy(stream, own));
+                this.Listen(proxyPort, (stream, client) => this.ServeProxy(stream, proxyPort));
             }
         }
 
